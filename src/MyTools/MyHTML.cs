@@ -28,31 +28,28 @@ namespace MyTools
       if(k.IndexOf("file:")>-1)
         return false;
 
-      // The first extension the link does not end with settles the result. An empty ext array
-      // gives false.
       for(int i=0;i<ext.Length;i++)
-        if (!k.EndsWith(ext[i]))
-        {
-          // link is passed by ref and is replaced by the built address even when false is returned
-          // later.
-          link=Url.Build(url,link);
-          if (!CheckString(ref link))
-            return false;
-          if(EmailEnthalten(link))
-            return false;
-          try
-          {
-            // Only the Uri constructor's parse is used, as a syntax check that throws on bad
-            // input.
-            Uri d = new Uri(link);
-            return true;
-          }
-          catch
-          {
-            return false;
-          }
-        }
-      return false;
+        if (k.EndsWith(ext[i]))
+          return false;
+
+      // link is passed by ref and is replaced by the built address even when false is returned
+      // later.
+      link=Url.Build(url,link);
+      if (!CheckString(ref link))
+        return false;
+      if(EmailEnthalten(link))
+        return false;
+      try
+      {
+        // Only the Uri constructor's parse is used, as a syntax check that throws on bad
+        // input.
+        Uri d = new Uri(link);
+        return true;
+      }
+      catch
+      {
+        return false;
+      }
     }
 
     public static bool IsOK2(string url,ref string link,string[] ext)
@@ -139,10 +136,10 @@ namespace MyTools
           bool b=false;
           try
           {
-           // A read error is skipped and reading goes on from the reader's next position.
+           // After a read error the reader reads no further, so xml holds what was built up to it.
            b=reader.Read();
           }
-          catch{continue;}
+          catch{retVal=false;continue;}
 
           if(!b)
             break;
