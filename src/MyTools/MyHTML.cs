@@ -151,11 +151,15 @@ namespace MyTools
               // Only the element name is written. Attributes and text content are dropped.
               p.AppendFormat("<{0}>",reader.Name);
 
-              if(reader.Name=="a")
+              if(reader.Name=="a" && !reader.IsEmptyElement)
               {
-                // Skips past everything inside an "a" element, so its children never reach p.
-                reader.ReadInnerXml();
+                // Skips past everything inside an "a" element, so its children never reach p. The
+                // reader stops on the end tag of the "a".
+                for(int tiefe=reader.Depth;reader.Read() && reader.Depth>tiefe;);
               }
+              // An empty element and a skipped "a" have no end tag left to read.
+              if(reader.IsEmptyElement || reader.NodeType==XmlNodeType.EndElement)
+                p.AppendFormat("</{0}>",reader.Name);
               break;
 
             case XmlNodeType.EndElement: //Display the end of the element.
@@ -223,6 +227,7 @@ namespace MyTools
       if(l.IndexOf("http")>0 && !l.StartsWith("http"))
       {
         int i=l.IndexOf("http");
+        str=str.Trim();
         str=str.Substring(i,(str.Length-i));
       }
       // A string with more than one ':' is rejected, so a port number after the scheme also fails.
@@ -241,7 +246,7 @@ namespace MyTools
       string k;
       // zuerst alle strings+Zusatz suchen
       long i=0;
-      long pr=0;
+      long pr=-1;
 
       for(;i<code.Length;i++)
       {
@@ -249,14 +254,14 @@ namespace MyTools
         // handling.
         if(code[(int)i]=='"')
         {
-          if(pr==0)
+          if(pr==-1)
           {
             pr=i;
           }
           else
           {
             k=code.Substring((int)(pr+1),(int)(i-(pr+1)));
-            pr=0;
+            pr=-1;
             if(CheckString(ref k))
               ll.Add(k);
           }
@@ -268,20 +273,20 @@ namespace MyTools
     {
       string k;
       long i=0;
-      long pr=0;
+      long pr=-1;
 
       for(;i<code.Length;i++)
       {
         if(code[(int)i]=='"')
         {
-          if(pr==0)
+          if(pr==-1)
           {
             pr=i;
           }
           else
           {
             k=code.Substring((int)(pr+1),(int)(i-(pr+1))).Trim();
-            pr=0;
+            pr=-1;
             if(k.StartsWith("mailto:"))
             {
               if(k.IndexOf('@')!=-1)
@@ -357,14 +362,17 @@ namespace MyTools
         xmlWriter = new XmlTextWriter(sw);
         xmlWriter.Formatting = Formatting.Indented;
 
-        while (sReader.Read())
+        sReader.Read();
+        while (!sReader.EOF)
         {
           // Whitespace and DOCTYPE nodes are dropped so the output holds only elements, text and
-          // the like, without a DTD reference.
+          // the like, without a DTD reference. WriteNode moves on to the next node by itself.
           if ((sReader.NodeType != XmlNodeType.Whitespace) && (sReader.NodeType != XmlNodeType.DocumentType))
           {
             xmlWriter.WriteNode(sReader, true);
           }
+          else
+            sReader.Read();
         }
         // With no XPath queries nothing is collected and the result is false, even though the
         // conversion finished.

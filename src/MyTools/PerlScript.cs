@@ -87,6 +87,7 @@ private string url;
 				for(int i=0;i<iReadCount;i++)
 					al.Add(bytesBuffer[i]);
 			}
+			webResponse.Close();
 			byte[] bytesResult = new byte[al.Count];
 			for(int i=0;i<al.Count;i++)
 				bytesResult[i] = (byte)al[i];

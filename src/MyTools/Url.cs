@@ -81,9 +81,8 @@ namespace MyTools
 
 				
 				string last = bb[bb.Length-1];
-				// A last segment of length one or less is the root "/", so a bare host maps to
-				// index.html.
-				if (last.Length>1)	// bestimmt dann nicht verz zurück
+				// A last segment "/" is the root, so a bare host maps to index.html.
+				if (last!="/")	// bestimmt dann nicht verz zurück
 				{
 					// A name counts as a file only if it contains a dot after its first character.
 					// A directory segment ending in "/" gives "".
@@ -210,12 +209,12 @@ namespace MyTools
 		///	
 		///	rel= ../../abc.html! = http://www.meinedomain.de/verz1/verz2/abc.html
 		///	rel= /abc.html! =		http://www.meinedomain.de/abc.html
-		///	rel= ./abc.html	=	http://www.meinedomain.de/abc.html
+		///	rel= ./abc.html	=	http://www.meinedomain.de/verz1/verz2/verz3/verz4/abc.html
 		/// </summary>
 		public static string Build(string url, string path)
 		{
 			// beginnt mit Vorgabe:
-			if (path.StartsWith("http://")) // auf jeden Fall wird dieser MIT seiner Domain verwendet
+			if (path.StartsWith("http://") || path.StartsWith("https://")) // auf jeden Fall wird dieser MIT seiner Domain verwendet
 			{
 				return path;
 			}
@@ -268,10 +267,10 @@ namespace MyTools
 
 					if (path.StartsWith("./"))
 					{
-						// result= domain+ rest
-						string t2 = Domain(url);
-						// Only the leading dot is removed, so "./abc.html" becomes domain +
-						// "/abc.html", relative to the root rather than the current directory.
+						// result= aktuelles Verzeichnis + rest
+						string t2 = BisEbeneOhne(url,Ebenen(url));
+						// Only the leading dot is removed, so "./abc.html" becomes the current
+						// directory without its last slash + "/abc.html".
 						string t3 = path.Substring(1,path.Length-1);
 						t2+=t3;
 

@@ -28,6 +28,7 @@ namespace MyTools.Tests
                 Assert.Equal(lastTotal, lastSoFar);
 
                 thread.DownloadUrl = prefix + "missing.bin";
+                thread.ID = 0;
                 received = body;
                 thread.Download();
                 Assert.Null(received);

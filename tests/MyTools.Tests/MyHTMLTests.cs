@@ -47,11 +47,11 @@ namespace MyTools.Tests
         [Fact]
         public void IsXMLokAndCheckXMLTellBrokenXml()
         {
-            string good = "<root><p>text</p></root>", broken = "<root><p>unclosed</root>";
+            string good = "<root><a>x</a><p>text</p><br/></root>", broken = "<root><p>unclosed</root>";
             Assert.True(MyHTML.IsXMLok(good));
             Assert.False(MyHTML.IsXMLok(broken));
             Assert.True(MyHTML.CheckXML(ref good));
-            Assert.Equal("<root><p></p></root>", good);
+            Assert.Equal("<root><a></a><p></p><br></br></root>", good);
             Assert.False(MyHTML.CheckXML(ref broken));
         }
     }

@@ -16,7 +16,9 @@ namespace MyTools.Tests
                 int calls = 0;
                 PerlScript script = new PerlScript(true, prefix + "script.pl", false, 1, true);
                 // Mono's first request takes seconds; warmed up, no request outlasts the interval.
-                script.GetFile(prefix + "script.pl");
+                // A reply left open holds one of the two connections to the host.
+                for (int i = 0; i < 3; i++)
+                    Assert.Equal("OK", script.GetFile(prefix + "script.pl"));
                 script.Funktion = () => Interlocked.Increment(ref calls);
                 PerlScript unreachable = new PerlScript(true, TestServer.FreeUrl() + "script.pl", false, 1, true);
                 for (int i = 0; i < 60; i++)

@@ -21,6 +21,8 @@ namespace MyTools.Tests
             Assert.Equal("http://www.host.de/abc.html", Url.Build(url, "/abc.html"));
             Assert.Equal("http://www.x.de", Url.Build(url, "www.x.de"));
             Assert.Equal("http://www.new.com", Url.Build(url, "http://www.new.com"));
+            Assert.Equal("https://www.new.com/a.html", Url.Build(url, "https://www.new.com/a.html"));
+            Assert.Equal("http://www.host.de/verz0/verz2/verz3/abc.html", Url.Build(url, "./abc.html"));
             Assert.Equal("", Url.Build(url, "../../../../abc.html"));
         }
     }

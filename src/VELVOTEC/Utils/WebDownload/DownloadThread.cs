@@ -26,12 +26,7 @@ namespace VELVOTEC.Utils.WebDownload
 
                 Byte[] b = webDL.Download(DownloadUrl, ProgressCallback, ID);
 
-                // The completion listener is called only for a nonzero ID; with ID 0 the
-                // downloaded bytes are dropped.
-                if (ID > 0)
-                {
-                    CompleteCallback(b, ID);
-                }
+                CompleteCallback(b, ID);
             }
         }
     }
