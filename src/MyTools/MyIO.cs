@@ -188,9 +188,9 @@ namespace MyTools
 				FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
 				// This reader is given an explicit encoding. The overload below without one uses
 				// StreamReader's default UTF-8 detection.
-				StreamReader sw = new StreamReader(fs,enc);
-				buffer = sw.ReadToEnd();
-				sw.Close();
+				StreamReader sr = new StreamReader(fs,enc);
+				buffer = sr.ReadToEnd();
+				sr.Close();
 			}
 			catch
 			{
@@ -208,9 +208,9 @@ namespace MyTools
 		{
 			try
 			{
-				StreamReader sw = new StreamReader(filename);
-				buffer = sw.ReadToEnd();
-				sw.Close();
+				StreamReader sr = new StreamReader(filename);
+				buffer = sr.ReadToEnd();
+				sr.Close();
 			}
 			catch
 			{

@@ -260,19 +260,19 @@ namespace MyTools
 		}
 		public System.Drawing.Point[] ReadPoints(string element)
 		{
-			string[] retval = ReadsAll(element);
-			if (retval==null || retval.Length==0)
+			string[] zeilen = ReadsAll(element);
+			if (zeilen==null || zeilen.Length==0)
 				return null; 
 
 
-			Point[] newvalue = new Point[retval.Length];
-			for (int i=0;i<retval.Length;i++)
+			Point[] points = new Point[zeilen.Length];
+			for (int i=0;i<zeilen.Length;i++)
 			{
-				string[] abc = retval[i].Split(',');
-				newvalue[i]=new Point(Convert.ToInt32(abc[0]),Convert.ToInt32(abc[1]));
+				string[] abc = zeilen[i].Split(',');
+				points[i]=new Point(Convert.ToInt32(abc[0]),Convert.ToInt32(abc[1]));
 			}
 			
-			return newvalue;
+			return points;
 		}
 
 		public System.Drawing.Rectangle ReadRectangle(string element)
@@ -306,19 +306,19 @@ namespace MyTools
 
 		public System.Drawing.Rectangle[] ReadRectangles(string element)
 		{
-			string[] retval = ReadsAll(element);
-			if (retval==null || retval.Length==0)
+			string[] zeilen = ReadsAll(element);
+			if (zeilen==null || zeilen.Length==0)
 				return null; 
 
 
-			Rectangle[] newvalue = new Rectangle[retval.Length];
-			for (int i=0;i<retval.Length;i++)
+			Rectangle[] rectangles = new Rectangle[zeilen.Length];
+			for (int i=0;i<zeilen.Length;i++)
 			{
-				string[] rec = retval[i].Split(',');
-				newvalue[i]=new Rectangle(Convert.ToInt32(rec[0]),Convert.ToInt32(rec[1]),Convert.ToInt32(rec[2]),Convert.ToInt32(rec[3]));
+				string[] rec = zeilen[i].Split(',');
+				rectangles[i]=new Rectangle(Convert.ToInt32(rec[0]),Convert.ToInt32(rec[1]),Convert.ToInt32(rec[2]),Convert.ToInt32(rec[3]));
 			}
 			
-			return newvalue;
+			return rectangles;
 		}
 
 
@@ -462,9 +462,9 @@ namespace MyTools
 			if (styles.IndexOf("underline",0)!=-1)
 				fs|=FontStyle.Underline;
 
-			Font fuehrungsdatei = new Font(fontname,(float)fontsize,fs);
+			Font font = new Font(fontname,(float)fontsize,fs);
 
-			return fuehrungsdatei;
+			return font;
 		}
 
 		public long[] ReadLongs(string element, long[] ersatz)
