@@ -40,11 +40,11 @@ namespace MyTools
 				laufwerk = Application.StartupPath;
 			}
 			// Only the drive letter is kept, because getDiskSize appends ":\\" or ":" itself.
-			string rr = laufwerk.Substring(0,1);
-			ulong a=0,c=0,d=0;
-			MyTools.MyIO.getDiskSize(rr,ref a,ref c,ref d);
+			string drive = laufwerk.Substring(0,1);
+			ulong size=0,used=0,avail=0;
+			MyTools.MyIO.getDiskSize(drive,ref size,ref used,ref avail);
 			// The avail output stays 0 if getDiskSize found no such drive.
-			return d;
+			return avail;
 		}
 
 		public static ulong FreeSpace2(string laufwerk)

@@ -180,8 +180,8 @@ namespace MyTools
 			{
 				// The value must be "a,b". Fewer parts, or text that is not a number, throws and
 				// is not caught.
-				string[] abc = sizedata.Split(',');
-				retval=new Size(Convert.ToInt32(abc[0]),Convert.ToInt32(abc[1]));
+				string[] parts = sizedata.Split(',');
+				retval=new Size(Convert.ToInt32(parts[0]),Convert.ToInt32(parts[1]));
 			}
 
 			return retval;
@@ -194,8 +194,8 @@ namespace MyTools
 
 			if (sizedata!=null)
 			{
-				string[] abc = sizedata.Split(',');
-				retval=new Size(Convert.ToInt32(abc[0]),Convert.ToInt32(abc[1]));
+				string[] parts = sizedata.Split(',');
+				retval=new Size(Convert.ToInt32(parts[0]),Convert.ToInt32(parts[1]));
 			}
 
 			return retval;
@@ -211,8 +211,8 @@ namespace MyTools
 			Size[] retval= new Size[sizedata.Length];
 			for (int i=0;i<sizedata.Length;i++)
 			{
-				string[] abc = sizedata[i].Split(',');
-				retval[i]=new Size(Convert.ToInt32(abc[0]),Convert.ToInt32(abc[1]));
+				string[] parts = sizedata[i].Split(',');
+				retval[i]=new Size(Convert.ToInt32(parts[0]),Convert.ToInt32(parts[1]));
 			}
 
 			return retval;
@@ -238,8 +238,8 @@ namespace MyTools
 
 			if (pdata!=null)
 			{
-				string[] abc = pdata.Split(',');
-				p=new Point(Convert.ToInt32(abc[0]),Convert.ToInt32(abc[1]));
+				string[] parts = pdata.Split(',');
+				p=new Point(Convert.ToInt32(parts[0]),Convert.ToInt32(parts[1]));
 			}
 
 			return p;
@@ -252,8 +252,8 @@ namespace MyTools
 
 			if (pdata!=null)
 			{
-				string[] abc = pdata.Split(',');
-				p=new Point(Convert.ToInt32(abc[0]),Convert.ToInt32(abc[1]));
+				string[] parts = pdata.Split(',');
+				p=new Point(Convert.ToInt32(parts[0]),Convert.ToInt32(parts[1]));
 			}
 
 			return p;
@@ -268,8 +268,8 @@ namespace MyTools
 			Point[] points = new Point[zeilen.Length];
 			for (int i=0;i<zeilen.Length;i++)
 			{
-				string[] abc = zeilen[i].Split(',');
-				points[i]=new Point(Convert.ToInt32(abc[0]),Convert.ToInt32(abc[1]));
+				string[] parts = zeilen[i].Split(',');
+				points[i]=new Point(Convert.ToInt32(parts[0]),Convert.ToInt32(parts[1]));
 			}
 			
 			return points;
@@ -427,12 +427,12 @@ namespace MyTools
 			if (zeilen==null || zeilen.Length==0)
 				return ersatz;
 
-			int[] i1 = new int[zeilen.Length];
+			int[] ints = new int[zeilen.Length];
 			for (int i=0;i<zeilen.Length;i++)
 			{
-				i1[i]=Convert.ToInt32(zeilen[i]);
+				ints[i]=Convert.ToInt32(zeilen[i]);
 			}
-			return i1;
+			return ints;
 		}
 
 		public Font ReadFont(string element)
@@ -474,12 +474,12 @@ namespace MyTools
 			if (zeilen==null || zeilen.Length==0)
 				return ersatz;
 
-			long[] i1 = new long[zeilen.Length];
+			long[] longs = new long[zeilen.Length];
 			for (int i=0;i<zeilen.Length;i++)
 			{
-				i1[i]=Convert.ToInt64(zeilen[i]);
+				longs[i]=Convert.ToInt64(zeilen[i]);
 			}
-			return i1;
+			return longs;
 		}
 		public float[] ReadFloats(string element, float[] ersatz)
 		{
@@ -488,19 +488,19 @@ namespace MyTools
 			if (zeilen==null || zeilen.Length==0)
 				return ersatz;
 
-			float[] i1 = new float[zeilen.Length];
+			float[] floats = new float[zeilen.Length];
 			for (int i=0;i<zeilen.Length;i++)
 			{
 				// Entries that cannot be parsed become 0, so the array length always equals the
 				// number of nodes found.
-				i1[i]=0;
+				floats[i]=0;
 				try
 				{
-					i1[i] = (float)Convert.ToDouble(zeilen[i]);
+					floats[i] = (float)Convert.ToDouble(zeilen[i]);
 				}
 				catch {}
 			}
-			return i1;
+			return floats;
 		}
 
 		public string[] ReadStrings(string element)
@@ -521,12 +521,12 @@ namespace MyTools
 			if (zeilen==null || zeilen.Length==0)
 				return null;
 
-			int[] i1 = new int[zeilen.Length];
+			int[] ints = new int[zeilen.Length];
 			for (int i=0;i<zeilen.Length;i++)
 			{
-				i1[i]=Convert.ToInt32(zeilen[i]);
+				ints[i]=Convert.ToInt32(zeilen[i]);
 			}
-			return i1;
+			return ints;
 		}
 		public long[] ReadLongs(string element)
 		{
@@ -535,12 +535,12 @@ namespace MyTools
 			if (zeilen==null || zeilen.Length==0)
 				return null;
 
-			long[] i1 = new long[zeilen.Length];
+			long[] longs = new long[zeilen.Length];
 			for (int i=0;i<zeilen.Length;i++)
 			{
-				i1[i]=Convert.ToInt64(zeilen[i]);
+				longs[i]=Convert.ToInt64(zeilen[i]);
 			}
-			return i1;
+			return longs;
 		}
 		public float[] ReadFloats(string element)
 		{
@@ -549,17 +549,17 @@ namespace MyTools
 			if (zeilen==null || zeilen.Length==0)
 				return null;
 
-			float[] i1 = new float[zeilen.Length];
+			float[] floats = new float[zeilen.Length];
 			for (int i=0;i<zeilen.Length;i++)
 			{
-				i1[i]=0;
+				floats[i]=0;
 				try
 				{
-					i1[i] = (float)Convert.ToDouble(zeilen[i]);
+					floats[i] = (float)Convert.ToDouble(zeilen[i]);
 				}
 				catch {}
 			}
-			return i1;
+			return floats;
 		}
 	}
 }

@@ -77,10 +77,10 @@ namespace MyTools
 
 				// Segments keep their trailing slash. For example, "/a/b.html" gives "/", "a/",
 				// "b.html".
-				string[] bb = a.Segments;	// nicht vorher  a.AbsolutePath splitten, da der Hash anders ist, das Ergebnis aber gleich#
+				string[] segments = a.Segments;	// nicht vorher  a.AbsolutePath splitten, da der Hash anders ist, das Ergebnis aber gleich#
 
 				
-				string last = bb[bb.Length-1];
+				string last = segments[segments.Length-1];
 				// A last segment "/" is the root, so a bare host maps to index.html.
 				if (last!="/")	// bestimmt dann nicht verz zurück
 				{
@@ -112,11 +112,11 @@ namespace MyTools
 			{
 				Uri a=new Uri(url);	// Exception möglich
 
-				string[] bb = a.Segments;	// nicht vorher  a.AbsolutePath splitten, da der Hash anders ist, das Ergebnis aber gleich#
+				string[] segments = a.Segments;	// nicht vorher  a.AbsolutePath splitten, da der Hash anders ist, das Ergebnis aber gleich#
 
 
-				if (bb.Length-2 > 0)
-					return bb.Length-2;
+				if (segments.Length-2 > 0)
+					return segments.Length-2;
 
 			}
 			catch {return 0;}
@@ -163,20 +163,20 @@ namespace MyTools
 				try
 				{
 					Uri a=new Uri(url);
-					string[] bb = a.Segments;	// das Objekt wird so geschickt von mir aufgeräumt!
+					string[] segments = a.Segments;	// das Objekt wird so geschickt von mir aufgeräumt!
 		
-					string heck = Domain(url);
+					string adresse = Domain(url);
 					int index=0;
-					heck+=bb[index++];
-					// nr is at most Ebenen(url) here, so index stays below bb.Length - 1 and the
+					adresse+=segments[index++];
+					// nr is at most Ebenen(url) here, so index stays below segments.Length - 1 and the
 					// last segment is never added.
 					for (int i=0;i<nr;i++)
 					{
-						heck+=bb[index++];
+						adresse+=segments[index++];
 					}
 					
 					
-					return heck;
+					return adresse;
 				}
 				catch
 				{return "";}
@@ -268,13 +268,13 @@ namespace MyTools
 					if (path.StartsWith("./"))
 					{
 						// result= aktuelles Verzeichnis + rest
-						string t2 = BisEbeneOhne(url,Ebenen(url));
+						string verzeichnis = BisEbeneOhne(url,Ebenen(url));
 						// Only the leading dot is removed, so "./abc.html" becomes the current
 						// directory without its last slash + "/abc.html".
-						string t3 = path.Substring(1,path.Length-1);
-						t2+=t3;
+						string rest = path.Substring(1,path.Length-1);
+						verzeichnis+=rest;
 
-						return t2;
+						return verzeichnis;
 					}
 				}
 
