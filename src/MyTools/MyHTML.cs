@@ -43,7 +43,7 @@ namespace MyTools
       {
         // Only the Uri constructor's parse is used, as a syntax check that throws on bad
         // input.
-        Uri d = new Uri(link);
+        new Uri(link);
         return true;
       }
       catch
@@ -74,7 +74,7 @@ namespace MyTools
             return false;
           try
           {
-            Uri d = new Uri(link);
+            new Uri(link);
             return true;
           }
           catch
@@ -98,7 +98,7 @@ namespace MyTools
       {
         // Succeeds only if the whole string parses as XML. The document itself is discarded.
         StringReader sr=new StringReader(s);
-        XPathDocument xPath=new XPathDocument(sr);
+        new XPathDocument(sr);
         return true;
       }
       catch
@@ -217,11 +217,9 @@ namespace MyTools
     }
     private static bool CheckString(ref string str)
     {
-      string k;
       if(str.LastIndexOf("http")!=str.IndexOf("http"))
       {
-        k=str.Substring(str.LastIndexOf("http"),str.Length-str.LastIndexOf("http"));
-        str=k;
+        str=str.Substring(str.LastIndexOf("http"),str.Length-str.LastIndexOf("http"));
       }
       string l=str.ToLower().Trim();
       if(l.IndexOf("http")>0 && !l.StartsWith("http"))
@@ -245,14 +243,14 @@ namespace MyTools
     {
       string k;
       // zuerst alle strings+Zusatz suchen
-      long i=0;
-      long pr=-1;
+      int i=0;
+      int pr=-1;
 
       for(;i<code.Length;i++)
       {
         // Characters between each pair of double quotes form one candidate, with no escape
         // handling.
-        if(code[(int)i]=='"')
+        if(code[i]=='"')
         {
           if(pr==-1)
           {
@@ -260,7 +258,7 @@ namespace MyTools
           }
           else
           {
-            k=code.Substring((int)(pr+1),(int)(i-(pr+1)));
+            k=code.Substring(pr+1,i-(pr+1));
             pr=-1;
             if(CheckString(ref k))
               ll.Add(k);
@@ -272,12 +270,12 @@ namespace MyTools
     public static void GetEmails(string code,ref System.Collections.ArrayList ll)
     {
       string k;
-      long i=0;
-      long pr=-1;
+      int i=0;
+      int pr=-1;
 
       for(;i<code.Length;i++)
       {
-        if(code[(int)i]=='"')
+        if(code[i]=='"')
         {
           if(pr==-1)
           {
@@ -285,7 +283,7 @@ namespace MyTools
           }
           else
           {
-            k=code.Substring((int)(pr+1),(int)(i-(pr+1))).Trim();
+            k=code.Substring(pr+1,i-(pr+1)).Trim();
             pr=-1;
             if(k.StartsWith("mailto:"))
             {

@@ -242,9 +242,8 @@ namespace MyTools
 				buffer = zeilen.ToArray();
 
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				string message = ex.Message;
 				buffer=null;
 				return false;
 			}

@@ -82,7 +82,7 @@ private string url;
 			System.Collections.ArrayList al = new System.Collections.ArrayList();
 			byte[] bytesBuffer = new byte[1024];
 			int iReadCount;
-			while((iReadCount = streamResult.Read(bytesBuffer, 0, 1024)) > 0)
+			while((iReadCount = streamResult.Read(bytesBuffer, 0, bytesBuffer.Length)) > 0)
 			{
 				for(int i=0;i<iReadCount;i++)
 					al.Add(bytesBuffer[i]);
@@ -92,8 +92,7 @@ private string url;
 			for(int i=0;i<al.Count;i++)
 				bytesResult[i] = (byte)al[i];
 			// ASCII turns bytes above 127 into '?'.
-			System.Text.Encoding encoding = System.Text.Encoding.ASCII;
-			strResult = encoding.GetString(bytesResult);
+			strResult = Encoding.ASCII.GetString(bytesResult);
 		}
 		catch
 		{

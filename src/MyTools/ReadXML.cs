@@ -84,9 +84,8 @@ namespace MyTools
 				}
 				return true;
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				string message = ex.Message;
 				return false;
 			}
 		}
@@ -223,10 +222,9 @@ namespace MyTools
 		public System.Drawing.Color ReadColor(string element)
 		{
 			int r=this.ReadInt(element,0);
-			Color retval = new Color();
 			// The colour is a single 32-bit ARGB integer. A missing value gives 0, which is fully
 			// transparent black.
-			retval=Color.FromArgb(r);
+			Color retval=Color.FromArgb(r);
 			return retval;
 		}
 
@@ -462,7 +460,7 @@ namespace MyTools
 			if (styles.IndexOf("underline",0)!=-1)
 				fs|=FontStyle.Underline;
 
-			Font font = new Font(fontname,(float)fontsize,fs);
+			Font font = new Font(fontname,fontsize,fs);
 
 			return font;
 		}

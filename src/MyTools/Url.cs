@@ -34,8 +34,7 @@ namespace MyTools
 			try
 			{
 				Uri a=new Uri(url);	// Exception möglich
-				string d=a.GetLeftPart(UriPartial.Authority);
-				return d;
+				return a.GetLeftPart(UriPartial.Authority);
 			}
 			catch {return "";}
 		}
@@ -47,8 +46,7 @@ namespace MyTools
 			try
 			{
 				Uri a=new Uri(url);	// Exception möglich
-				string d=a.GetLeftPart(UriPartial.Scheme);
-				return d;
+				return a.GetLeftPart(UriPartial.Scheme);
 			}
 			catch {return "";}
 		}
@@ -61,8 +59,7 @@ namespace MyTools
 			try
 			{
 				Uri a=new Uri(url);	// Exception möglich
-				string d=a.Host;
-				return d;
+				return a.Host;
 			}
 			catch {return "";}
 		}
